@@ -99,8 +99,11 @@ class Sessao(socketserver.BaseRequestHandler):
     def enviar(self, corpo):
         self.request.sendall(struct.pack(">BBHHBB", 0x04, 0x01, len(corpo) + 8, 0, 1, 0) + corpo)
 
-    def executar(self, comando, parametros, final):
+    def executar(self, dados, rpc):
+        """Answers a plain batch (DONE) or an sp_executesql call (DONEINPROC), or the error."""
+        final = 0xFF if rpc else 0xFD
         try:
+            comando, parametros = ler_rpc(dados) if rpc else (dados[struct.unpack_from("<I", dados)[0]:].decode("utf-16-le"), {})
             linhas = max(self.banco.execute(comando, parametros).rowcount, 0)
         except (sqlite3.Error, ValueError) as ex:
             return erro(str(ex)) + done(final, 0x02, 0, 0)
@@ -117,12 +120,9 @@ class Sessao(socketserver.BaseRequestHandler):
             elif tipo == 0x10:
                 self.enviar(login())
             elif tipo == 0x01:
-                texto = dados[struct.unpack_from("<I", dados)[0]:].decode("utf-16-le")
-                self.enviar(self.executar(texto, {}, 0xFD))
+                self.enviar(self.executar(dados, False))
             elif tipo == 0x03:
-                comando, parametros = ler_rpc(dados)
-                resposta = self.executar(comando, parametros, 0xFF)
-                self.enviar(resposta + b"\x79" + struct.pack("<i", 0) + done(0xFE, 0, 0, 0))
+                self.enviar(self.executar(dados, True) + b"\x79" + struct.pack("<i", 0) + done(0xFE, 0, 0, 0))
         self.banco.close()
 
 
