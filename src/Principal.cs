@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -35,8 +36,8 @@ namespace PosInstaladorNuvem
         private bool populaDiretorioRaisDW = false;
 
         /// <summary>
-        /// Set to true by any folder that is rewritten for a specific client. When true, the
-        /// constructor goes on to update the DW instance settings.
+        /// Set to true by any folder that is rewritten for a specific client, and back to false when
+        /// a step fails. When true, the DW instance settings are updated after the steps.
         /// </summary>
         public static bool execultaBancoNuvem;
         public static bool existeDiretorioRaisTB_TBNET;
@@ -78,9 +79,20 @@ namespace PosInstaladorNuvem
             }
         }
 
+        /// <summary>
+        /// The steps are tied to the roots confirmed in the window, as Program ties them to the
+        /// fixed roots, and the DW instances are updated after them.
+        /// </summary>
         private void executar_Click(object sender, EventArgs e)
         {
+            existeDiretorioRaisTB_TBNET = Directory.Exists(diretorioConfig.DiretorioRaizTB) || Directory.Exists(diretorioConfig.DiretorioRaizTBNET);
+            existeDiretorioRaisDW = Directory.Exists(diretorioConfig.DiretorioRaizDW);
             executaAcoes(this.diretorioConfig);
+            if (execultaBancoNuvem)
+            {
+                conexaoController = new ConexaoController();
+                conexaoController.atualizarInstanciaBaseDW(diretorioConfig.DiretorioRaizDW);
+            }
             // The application closes after one run, so the button cannot be used a second time.
             Application.Exit();
         }
@@ -133,9 +145,9 @@ namespace PosInstaladorNuvem
         }
 
         /// <summary>
-        /// The steps are tied to root folders that Program found on disk: TBNET and TorravoTB only
-        /// when the web root exists, DW only when the Torravo root exists. The first exception
-        /// stops every later step and closes the application.
+        /// The steps are tied to root folders found on disk: TBNET and TorravoTB only when the web
+        /// root exists, DW only when the Torravo root exists. The first exception is logged and
+        /// stops every later step, the DW instance update included, and closes the application.
         /// </summary>
         private void executaAcoes(DiretorioConfig diretorioConfig)
         {
@@ -159,7 +171,8 @@ namespace PosInstaladorNuvem
             }
             catch (Exception ex)
             {
-                logs.Add(ex.Message + " ------- " + ex.InnerException);
+                Utilidade.gravaLog(ex.Message + " ------- " + ex.InnerException);
+                execultaBancoNuvem = false;
                 Application.Exit();
             }
         }
@@ -252,63 +265,69 @@ namespace PosInstaladorNuvem
             List<String> pastas = utilidade.carregarPastas(dirRaiz);
             List<String> comandos = new List<String>();
             // The web server is stopped before the config files are rewritten and is started again
-            // only after every folder has been handled.
+            // after every folder has been handled, or as soon as one fails.
             comandos.Add("net stop w3svc");
             transparenciaBRController.executaScriptTransparenciaBR(comandos);
 
-            foreach (String pasta in pastas)
+            try
             {
-                String logsMsg = String.Empty;
-                if (pasta.ToLower().Contains("pronimtb"))
+                foreach (String pasta in pastas)
                 {
-                    logsMsg = String.Empty;
-                    String[] partes = pasta.Split('_');
-                    if (partes.Length > 1)
+                    String logsMsg = String.Empty;
+                    if (pasta.ToLower().Contains("pronimtb"))
                     {
-                        nomeCliente = partes[1];
-                    }
-                    else
-                    {
-                        nomeCliente = pasta;
-                    }
-                    // The shared "pronimtb" folder gets no config rewrite, but its registration
-                    // script still runs below.
-                    if (!nomeCliente.ToLower().Equals("pronimtb"))
-                    {
-                        execultaBancoNuvem = true;
-                        Utilidade.gravaLog("Início execução: torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, Arquivo.CONFIG_INC, nomeCliente);");
-                        torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, "config.inc", nomeCliente);
-                        Utilidade.gravaLog("Final execução: torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, Arquivo.CONFIG_INC, nomeCliente);");
+                        logsMsg = String.Empty;
+                        String[] partes = pasta.Split('_');
+                        if (partes.Length > 1)
+                        {
+                            nomeCliente = partes[1];
+                        }
+                        else
+                        {
+                            nomeCliente = pasta;
+                        }
+                        // The shared "pronimtb" folder gets no config rewrite, but its registration
+                        // script still runs below.
+                        if (!nomeCliente.ToLower().Equals("pronimtb"))
+                        {
+                            execultaBancoNuvem = true;
+                            Utilidade.gravaLog("Início execução: torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, Arquivo.CONFIG_INC, nomeCliente);");
+                            torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, "config.inc", nomeCliente);
+                            Utilidade.gravaLog("Final execução: torravoTBController.alterarArquivosTorravoTBConfig_inc(dirRaiz, pasta, Arquivo.CONFIG_INC, nomeCliente);");
 
-                        Utilidade.gravaLog("Início execução: torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, Arquivo.CONFIG_ASP, nomeCliente);");
-                        torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, "config.asp", nomeCliente);
-                        Utilidade.gravaLog("Final execução: torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, Arquivo.CONFIG_ASP, nomeCliente);");
-                    }
-                    // This call also appends the script lines to logs, which are written out just
-                    // after it.
-                    List<String> logsTransparenciaBR = execultaScriptRegistrotransparenciaBR(nomeCliente);
-                    logsMsg = DateTime.Now.ToString() + "--------------------------> LOGS DA BAT TRANSPARECIABR <-------------------------- \r\n";
-                    logsMsg += DateTime.Now.ToString() + "---> PERMISSÃO PARA \"IUSR\" NOS ARQUIVOS LISTADOS ABAIXO E DIRETÓRIOS <--- \r\n";
-                    foreach (String log in logsTransparenciaBR)
-                    {
-                        logsMsg += " " + log;
-                    }
+                            Utilidade.gravaLog("Início execução: torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, Arquivo.CONFIG_ASP, nomeCliente);");
+                            torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, "config.asp", nomeCliente);
+                            Utilidade.gravaLog("Final execução: torravoTBController.alterarArquivosTorravoTBConfig_asp(dirRaiz, pasta, Arquivo.CONFIG_ASP, nomeCliente);");
+                        }
+                        // This call also appends the script lines to logs, which are written out just
+                        // after it.
+                        List<String> logsTransparenciaBR = execultaScriptRegistrotransparenciaBR(nomeCliente);
+                        logsMsg = DateTime.Now.ToString() + "--------------------------> LOGS DA BAT TRANSPARECIABR <-------------------------- \r\n";
+                        logsMsg += DateTime.Now.ToString() + "---> PERMISSÃO PARA \"IUSR\" NOS ARQUIVOS LISTADOS ABAIXO E DIRETÓRIOS <--- \r\n";
+                        foreach (String log in logsTransparenciaBR)
+                        {
+                            logsMsg += " " + log;
+                        }
 
-                    foreach (String log in logs)
-                    {
-                        logsMsg = String.Format(logsMsg + "\r\n" + DateTime.Now.ToString() + " --> " +log);
-                    }
+                        foreach (String log in logs)
+                        {
+                            logsMsg = String.Format("{0}\r\n{1} --> {2}", logsMsg, DateTime.Now.ToString(), log);
+                        }
 
-                    Utilidade.gravaLog(logsMsg);
-                    // Starts a fresh list so that the next folder's log does not repeat these
-                    // lines.
-                    logs = new List<String>();
+                        Utilidade.gravaLog(logsMsg);
+                        // Starts a fresh list so that the next folder's log does not repeat these
+                        // lines.
+                        logs = new List<String>();
+                    }
                 }
             }
-            comandos.Clear();
-            comandos = new List<String>();
-            comandos.Add("net start w3svc");
-            transparenciaBRController.executaScriptTransparenciaBR(comandos);
+            finally
+            {
+                comandos.Clear();
+                comandos = new List<String>();
+                comandos.Add("net start w3svc");
+                transparenciaBRController.executaScriptTransparenciaBR(comandos);
+            }
 
 
             // Registers the DLL at a fixed path under the default web root, whatever root was

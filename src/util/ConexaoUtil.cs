@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace PosInstaladorNuvem.util
@@ -94,12 +95,10 @@ namespace PosInstaladorNuvem.util
                             conexao.Instancia = instancia;
                             conexao.nomeAplicacaoDWS = nomeAplicacaoDWS;
                             String connectionString = config.ToString();
-                            // This assumes attributes in the form name="X" connectionString="Data
-                            // Source=SRV;..." with nothing else before them. Splitting on '=' then
-                            // makes the fourth piece start with the server. For example, parte[3]
-                            // is "SRV;..." and the text before the first ';' is "SRV".
-                            String[] parte = connectionString.Split('=');
-                            conexao.DataSource = parte[3].Split(';')[0];
+                            // The server is the first "Data Source" (or "Server") value in the
+                            // element, whatever the order of its attributes and keys. For example,
+                            // connectionString="Initial Catalog=X;Data Source=SRV" gives "SRV".
+                            conexao.DataSource = Regex.Match(connectionString, @"\b(?:Data Source|Server)\s*=\s*([^;""]*)", RegexOptions.IgnoreCase).Groups[1].Value;
                             conexaoList.Add(conexao);
                             Utilidade.gravaLog("Início Dados de Conexão...................................................................:");
                             Utilidade.gravaLog("conexao.Instancia: " + conexao.Instancia);

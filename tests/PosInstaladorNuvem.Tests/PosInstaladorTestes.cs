@@ -78,8 +78,17 @@ namespace PosInstaladorNuvem.Tests
             return File.ReadAllText("PosInstaladorNuvem.log");
         }
 
+        /// <summary>
+        /// The commands handed to cmd.exe, in the order of the log.
+        /// </summary>
+        private static String[] comandos()
+        {
+            return log().Split('\n').Where(linha => linha.Contains("Início execução comando: "))
+                    .Select(linha => linha.Substring(linha.IndexOf("comando: ") + 9).TrimEnd('\r')).ToArray();
+        }
+
         [Fact]
-        public void janelaAbreComAsRaizesPadrao()
+        public void janelaAbreComAsRaizesPadraoEExecutaNelas()
         {
             Principal.existeDiretorioRaisTB_TBNET = false;
             Principal.existeDiretorioRaisDW = false;
@@ -91,7 +100,16 @@ namespace PosInstaladorNuvem.Tests
                 Assert.Equal(WEB, principal.Controls.Find("textBoxRaizTB", true)[0].Text);
                 Assert.Equal(WEB, principal.Controls.Find("textBoxRaizTBNET", true)[0].Text);
                 Assert.Equal(DW, principal.Controls.Find("textBoxRaizDW", true)[0].Text);
+
+                // The roots shown exist by the time "Executar" is clicked.
+                criarInstalacoes();
+                principal.Show();
+                ((Button)principal.Controls.Find("executar", true)[0]).PerformClick();
             }
+            Assert.Equal(NOMES_ABC, ler(WEB, "tbnet_abc", "Web.config"));
+            Assert.Equal(configDW(NOMES_ABC), ler(DW, "dw_abc", "App.config"));
+            Assert.Contains("IISRESET", comandos());
+            Assert.Contains("Final execução atualizarInstanciaBaseDW .", log());
         }
 
         [Fact]
@@ -131,22 +149,38 @@ namespace PosInstaladorNuvem.Tests
         public void scriptTransparenciaBRRodaParaCadaPronimtbEntreParadaEReinicioDoIIS()
         {
             criarInstalacoes();
+            escrever(WEB, "pronimtb_{xyz}", "config.inc", NOMES);
+            escrever(WEB, "pronimtb_{xyz}", "config.asp", NOMES);
 
             executarPrograma();
 
-            String[] comandos = log().Split('\n').Where(linha => linha.Contains("Início execução comando: "))
-                    .Select(linha => linha.Substring(linha.IndexOf("comando: ") + 9).TrimEnd('\r')).ToArray();
             Assert.Equal(new[] {
                 "net stop w3svc",
                 "icacls c:\\inetpub\\wwwroot\\pronimtb /grant IUSR:(OI)(CI)M /T",
                 "REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll",
                 "icacls c:\\inetpub\\wwwroot\\pronimtb_abc /grant IUSR:(OI)(CI)M /T",
                 "REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb_abc\\dll\\TransparenciaBR.dll",
+                "icacls c:\\inetpub\\wwwroot\\pronimtb_{xyz} /grant IUSR:(OI)(CI)M /T",
+                "REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb_{xyz}\\dll\\TransparenciaBR.dll",
                 "net start w3svc",
                 "REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll",
-                "IISRESET" }, comandos);
+                "IISRESET" }, comandos());
             Assert.Contains("LOGS DA BAT TRANSPARECIABR <-------------------------- \r\n", log());
             Assert.Contains("<--- \r\n icacls c:\\inetpub\\wwwroot\\pronimtb_abc /grant IUSR:(OI)(CI)M /T REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb_abc\\dll\\TransparenciaBR.dll\r\n", log());
+        }
+
+        [Fact]
+        public void falhaNumaPastaReiniciaOIISEParaAntesDoBanco()
+        {
+            criarInstalacoes();
+            File.Delete(WEB + "pronimtb_abc\\config.inc");
+
+            executarPrograma();
+
+            Assert.Equal("net start w3svc", comandos().Last());
+            Assert.Contains("pronimtb_abc\\config.inc", log());
+            Assert.DoesNotContain("atualizarInstanciaBaseDW", log());
+            Assert.Contains("Final execução do PosInstaladorNuvem.", log());
         }
 
         /// <summary>
