@@ -332,11 +332,11 @@ namespace PosInstaladorNuvem
 
             // Registers the DLL at a fixed path under the default web root, whatever root was
             // configured.
-            List<String> comandos2 = new List<String>();
+            List<String> comandosRegistroDLL = new List<String>();
             Utilidade.gravaLog("Início execução: REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll");
-            comandos2.Add("REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll");
+            comandosRegistroDLL.Add("REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll");
             Utilidade.gravaLog("Final execução: REGSVR32 -s c:\\inetpub\\wwwroot\\pronimtb\\dll\\TransparenciaBR.dll");
-            Utilidade.executaProcessosCMD(comandos2);
+            Utilidade.executaProcessosCMD(comandosRegistroDLL);
 
 
             comandos = new List<String>();
