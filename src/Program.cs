@@ -47,7 +47,7 @@ namespace PosInstaladorNuvem
                 util.Utilidade.gravaLog("Início execução do PosInstaladorNuvem sem tela gráfica.");
                 // The constructor does all the work here. The instance is never shown or run as a
                 // form.
-                Principal principal = new Principal();
+                new Principal();
                 util.Utilidade.gravaLog("Final execução do PosInstaladorNuvem sem tela gráfica.");
             }
             util.Utilidade.gravaLog("Final execução do PosInstaladorNuvem.");

@@ -94,11 +94,10 @@ namespace PosInstaladorNuvem.util
                             conexao = new Conexao();
                             conexao.Instancia = instancia;
                             conexao.nomeAplicacaoDWS = nomeAplicacaoDWS;
-                            String connectionString = config.ToString();
                             // The server is the first "Data Source" (or "Server") value in the
                             // element, whatever the order of its attributes and keys. For example,
                             // connectionString="Initial Catalog=X;Data Source=SRV" gives "SRV".
-                            conexao.DataSource = Regex.Match(connectionString, @"\b(?:Data Source|Server)\s*=\s*([^;""]*)", RegexOptions.IgnoreCase).Groups[1].Value;
+                            conexao.DataSource = Regex.Match(config.ToString(), @"\b(?:Data Source|Server)\s*=\s*([^;""]*)", RegexOptions.IgnoreCase).Groups[1].Value;
                             conexaoList.Add(conexao);
                             Utilidade.gravaLog("Início Dados de Conexão...................................................................:");
                             Utilidade.gravaLog("conexao.Instancia: " + conexao.Instancia);
