@@ -276,7 +276,6 @@ namespace PosInstaladorNuvem
                     String logsMsg = String.Empty;
                     if (pasta.ToLower().Contains("pronimtb"))
                     {
-                        logsMsg = String.Empty;
                         String[] partes = pasta.Split('_');
                         if (partes.Length > 1)
                         {
@@ -323,7 +322,6 @@ namespace PosInstaladorNuvem
             }
             finally
             {
-                comandos.Clear();
                 comandos = new List<String>();
                 comandos.Add("net start w3svc");
                 transparenciaBRController.executaScriptTransparenciaBR(comandos);

@@ -104,9 +104,7 @@ namespace PosInstaladorNuvem.util
                             Utilidade.gravaLog("conexao.nomeAplicacaoDWS: " + conexao.nomeAplicacaoDWS);
                             Utilidade.gravaLog("conexao.DataSource: " + conexao.DataSource);
                             Utilidade.gravaLog("Final Dados de Conexão....................................................................:");
-                            continue;
                         }
-
                     }
                 }
             }
